@@ -1,4 +1,3 @@
-using CalreRio.GettHit.Ads.APIClient;
 using Microsoft.AspNetCore.Components;
 using Microsoft.JSInterop;
 using System;

@@ -1,7 +1,3 @@
-using Blazor.SubscriptionBasedStateContainer;
-using BlazorWebApp.Core.Shared.CoreComponent;
-using CalreRio.Components.Blazor;
-using CalreRio.JalriTor.ResourceModel;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
@@ -63,14 +59,15 @@ namespace BlazorWebApp.Core.CustomComponent
         }
 
         /// <summary>
-        /// Nothing in this class assigns Ad, so it stays null unless a derived class sets it. While
-        /// it is null, only the empty keyed div is rendered.
+        /// Set from Ads when the component initializes. While it is null, as for an unknown
+        /// provider, only the empty keyed div is rendered.
         /// </summary>
         protected RenderFragment? Ad { get; set; }
 
 
         protected override async Task OnInitializedAsync()
         {
+            Ad = Ads;
             await Task.CompletedTask;
         }
 

@@ -1,7 +1,3 @@
-using Blazor.SubscriptionBasedStateContainer;
-using BlazorWebApp.Core.Shared.Components;
-using CalreRio.Components.Blazor;
-using CalreRio.JalriTor.ResourceModel;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 
