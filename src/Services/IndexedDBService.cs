@@ -72,9 +72,9 @@ namespace BlazorWebApp.Core.Services
         public async Task<T> GetSingleData<T>(string dbName)
         {
             string jsonData = await _jsRuntime.InvokeAsync<string>("getAllData", dbName, typeof(T).FullName);
-            // Reads the whole store through getAllData but deserializes it as one T. Null or empty
-            // JSON gives default(T).
-            return string.IsNullOrEmpty(jsonData) ? default(T) : JsonSerializer.Deserialize<T>(jsonData);
+            // Reads the whole store through getAllData and returns its first record. Null or empty
+            // JSON, or an empty store, gives default(T).
+            return string.IsNullOrEmpty(jsonData) ? default(T) : JsonSerializer.Deserialize<List<T>>(jsonData).FirstOrDefault();
         }
 
         public async Task<T> GetDataById<T>(string dbName, string id)

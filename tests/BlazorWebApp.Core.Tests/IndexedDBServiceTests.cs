@@ -38,12 +38,15 @@ namespace BlazorWebApp.Core.Tests
         public async Task Reads_ParseWhatTheFunctionsReturn()
         {
             JSInterop.Setup<string>("getAllData", "app", Store).SetResult("[{\"Id\":\"1\",\"Text\":\"a\"},{\"Id\":\"2\",\"Text\":\"b\"}]");
+            JSInterop.Setup<string>("getAllData", "empty", Store).SetResult("[]");
             JSInterop.Setup<string>("getDataById", "app", Store, "2").SetResult("{\"Id\":\"2\",\"Text\":\"b\"}");
             JSInterop.Setup<bool>("removeDataById", "app", Store, "2").SetResult(true);
             JSInterop.Setup<bool>("removeAllData", "app", Store).SetResult(true);
             var db = Get<IndexedDBService>();
 
             Assert.Equal(new[] { "a", "b" }, (await db.GetAllData<Note>("app")).Select(n => n.Text));
+            Assert.Equal("a", (await db.GetSingleData<Note>("app")).Text);
+            Assert.Null(await db.GetSingleData<Note>("empty"));
             Assert.Equal("b", (await db.GetDataById<Note>("app", "2")).Text);
             Assert.Null(await db.GetDataById<Note>("app", "3"));
             Assert.True(await db.RemoveDataById<Note>("app", "2"));
