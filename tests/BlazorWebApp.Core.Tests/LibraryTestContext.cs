@@ -48,6 +48,13 @@ namespace BlazorWebApp.Core.Tests
         /// <summary>The browser's local storage, as the localStorage calls read and change it.</summary>
         protected Dictionary<string, object> LocalStorage { get; } = new Dictionary<string, object>();
 
+        /// <summary>Stores a sign-in token and its expiry where TokenAuthStateProvider keeps them.</summary>
+        protected void StoreToken(string token, DateTime expiry)
+        {
+            LocalStorage["authTokenExpiry"] = expiry.ToString("o");
+            LocalStorage["authToken"] = token;
+        }
+
         protected T Get<T>() => Services.GetRequiredService<T>();
 
         protected string CurrentUri => Get<NavigationManager>().Uri;

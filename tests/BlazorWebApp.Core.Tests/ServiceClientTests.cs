@@ -6,12 +6,6 @@ namespace BlazorWebApp.Core.Tests
 {
     public class ServiceClientTests : LibraryTestContext
     {
-        private void SignedIn(string token)
-        {
-            LocalStorage["authTokenExpiry"] = DateTime.Now.AddHours(1).ToString("o");
-            LocalStorage["authToken"] = token;
-        }
-
         private void AssertSent(HttpMethod method, string url, string bearer = null)
         {
             Assert.Equal(method, Http.Last.Method);
@@ -27,7 +21,7 @@ namespace BlazorWebApp.Core.Tests
             await client.GetRequestAsync("Ads", "List", "&page=1");
             AssertSent(HttpMethod.Get, "https://api.test/Ads/List?api-version=1.0&page=1");
 
-            SignedIn("ads-token");
+            StoreToken("ads-token", DateTime.Now.AddHours(1));
             await client.PostRequestWithAuthAsync("Ads", "Save", new StringContent("{}"), "&draft=1");
             AssertSent(HttpMethod.Post, "https://api.test/Ads/Save?api-version=1.0&draft=1", "ads-token");
             Assert.Equal("{}", Http.Requests[^1].Body);
@@ -61,7 +55,7 @@ namespace BlazorWebApp.Core.Tests
         [Fact]
         public async Task TraficEx_SendsTheStoredTokenAsBearer()
         {
-            SignedIn("trafic-token");
+            StoreToken("trafic-token", DateTime.Now.AddHours(1));
             var client = Get<TraficEx_API_Client>();
             await client.GetRequestWithAuthAsync("Hits", "List", "&p=2");
             AssertSent(HttpMethod.Get, "https://api.test/Hits/List?api-version=4.0&p=2", "trafic-token");
@@ -77,7 +71,7 @@ namespace BlazorWebApp.Core.Tests
             await client.PostRequestAsync("Account", "SignIn", new StringContent("x"));
             AssertSent(HttpMethod.Post, "https://api.test/Account/SignIn?api-version=5.0");
 
-            SignedIn("auth-token");
+            StoreToken("auth-token", DateTime.Now.AddHours(1));
             await client.GetRequestWithAuthAsync("Account", "Me");
             AssertSent(HttpMethod.Get, "https://api.test/Account/Me?api-version=5.0", "auth-token");
         }
@@ -91,7 +85,7 @@ namespace BlazorWebApp.Core.Tests
             AssertSent(HttpMethod.Post, "https://api.test/Users/Register?api-version=6.0&ref=1");
             Assert.Empty(Calls("sharedController.handleForbiddenHttpError"));
 
-            SignedIn("user-token");
+            StoreToken("user-token", DateTime.Now.AddHours(1));
             await client.GetRequestWithAuthAsync("Users", "Profile");
             AssertSent(HttpMethod.Get, "https://api.test/Users/Profile?api-version=6.0", "user-token");
             Assert.Single(Calls("sharedController.handleForbiddenHttpError"));

@@ -12,16 +12,10 @@ namespace BlazorWebApp.Core.Tests
         private static string Jwt(string payloadJson) =>
             "eyJhbGciOiJIUzI1NiJ9." + Convert.ToBase64String(Encoding.UTF8.GetBytes(payloadJson)).TrimEnd('=') + ".signature";
 
-        private void Stored(string token, DateTime expiry)
-        {
-            LocalStorage["authTokenExpiry"] = expiry.ToString("o");
-            LocalStorage["authToken"] = token;
-        }
-
         [Fact]
         public async Task FutureExpiry_GivesAnAuthenticatedUserWithTheTokensClaims()
         {
-            Stored(Jwt("{\"sub\":\"u1\",\"jti\":\"j-9\"}"), DateTime.Now.AddHours(1));
+            StoreToken(Jwt("{\"sub\":\"u1\",\"jti\":\"j-9\"}"), DateTime.Now.AddHours(1));
 
             var state = await Get<AuthenticationStateProvider>().GetAuthenticationStateAsync();
 
@@ -34,7 +28,7 @@ namespace BlazorWebApp.Core.Tests
         [Fact]
         public async Task ExpiredToken_SignsOutAndRemovesTheKeys()
         {
-            Stored(Jwt("{\"sub\":\"u1\"}"), DateTime.Now.AddMinutes(-1));
+            StoreToken(Jwt("{\"sub\":\"u1\"}"), DateTime.Now.AddMinutes(-1));
 
             var state = await Get<AuthenticationStateProvider>().GetAuthenticationStateAsync();
 
@@ -65,7 +59,7 @@ namespace BlazorWebApp.Core.Tests
         [Fact]
         public async Task GetUserClaims_FillsTheDetailsFromTheClaimTypes()
         {
-            Stored(Jwt("{\"" + ClaimsUri + "nameidentifier\":\"u1\",\"" + ClaimsUri + "name\":\"alice\",\"" + ClaimsUri + "emailaddress\":\"alice@example.com\","
+            StoreToken(Jwt("{\"" + ClaimsUri + "nameidentifier\":\"u1\",\"" + ClaimsUri + "name\":\"alice\",\"" + ClaimsUri + "emailaddress\":\"alice@example.com\","
                 + "\"http://schemas.microsoft.com/ws/2008/06/identity/claims/expiration\":\"2027-01-01\",\"jti\":\"j-9\","
                 + "\"role\":\"Admin\",\"http://schemas.microsoft.com/ws/2008/06/identity/claims/role\":\"Writer\"}"), DateTime.Now.AddHours(1));
 
@@ -86,7 +80,7 @@ namespace BlazorWebApp.Core.Tests
             await provider.ValidateUserAuthenticationForPageAsync();
             Assert.Equal(new object[] { "signin" }, Calls("sharedController.redirectTo").Single());
 
-            Stored(Jwt("{\"sub\":\"u1\"}"), DateTime.Now.AddHours(1));
+            StoreToken(Jwt("{\"sub\":\"u1\"}"), DateTime.Now.AddHours(1));
             await provider.ValidateUserAuthenticationForPageAsync();
             Assert.Single(Calls("sharedController.redirectTo"));
         }
