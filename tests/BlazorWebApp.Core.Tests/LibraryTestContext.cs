@@ -82,7 +82,6 @@ namespace BlazorWebApp.Core.Tests
 
         protected override Task<T> HandleAsync(JSRuntimeInvocation invocation)
         {
-            _ = base.HandleAsync(invocation);
             var key = (string)invocation.Arguments[0];
             switch (invocation.Identifier)
             {

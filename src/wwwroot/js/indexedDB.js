@@ -47,9 +47,7 @@
     }
 
     function put(store, item) {
-        return item !== null && typeof item === "object" && item.Id !== undefined && item.Id !== null
-            ? store.put(item, String(item.Id))
-            : store.put(item);
+        return item != null && item.Id != null ? store.put(item, String(item.Id)) : store.put(item);
     }
 
     window.initializeIndexedDB = async function (dbName, storeName) {
