@@ -81,21 +81,20 @@ namespace BlazorWebApp.Core
         private static IEnumerable<Claim> ParseClaimsFromJwt(string jwt)
         {
             // Reads only the middle JWT segment and does not check the signature. Each top-level
-            // payload entry becomes one claim. Array values come through as their JSON text and
-            // are not split.
-            return JsonSerializer.Deserialize<Dictionary<string, object>>(ParseBase64WithoutPadding(jwt.Split('.')[1])).Select(kvp => new Claim(kvp.Key, kvp.Value.ToString()));
+            // payload entry becomes one claim, and an array value one claim per element.
+            return JsonSerializer.Deserialize<Dictionary<string, object>>(ParseBase64WithoutPadding(jwt.Split('.')[1])).SelectMany(kvp => kvp.Value is JsonElement { ValueKind: JsonValueKind.Array } values ? values.EnumerateArray().Select(value => new Claim(kvp.Key, value.ToString())) : new[] { new Claim(kvp.Key, kvp.Value.ToString()) });
         }
         private static byte[] ParseBase64WithoutPadding(string base64)
         {
             // Base64url payloads drop their padding. A length remainder of 2 needs "==" and a
             // remainder of 3 needs "=", so a 6-character segment becomes 8. URL-safe '-' and '_'
-            // characters are not translated.
+            // characters are translated to '+' and '/'.
             switch (base64.Length % 4)
             {
                 case 2: base64 += "=="; break;
                 case 3: base64 += "="; break;
             }
-            return Convert.FromBase64String(base64);
+            return Convert.FromBase64String(base64.Replace('-', '+').Replace('_', '/'));
         }
 
         public async Task ValidateUserAuthenticationForPageAsync()
@@ -112,14 +111,14 @@ namespace BlazorWebApp.Core
         {
             AuthenticationState authenticationState = await GetAuthenticationStateAsync();
             UserDetailsResourceModel userDetailsResourceModel = new();
-            // Claim types are matched by lower-case substring and the checks are not exclusive. A
-            // type containing "nameidentifier" also contains "name", so it sets UserName too, and
-            // the last matching claim wins.
+            // Claim types are matched by lower-case substring, except the name: only a type that is
+            // "name" after its last '/' sets UserName, so "nameidentifier" or "givenname" does not.
+            // The last matching claim wins.
             foreach (var claim in authenticationState.User.Claims)
             {
                 if (claim.Type.ToLower().Contains("nameidentifier"))
                     userDetailsResourceModel.UserId = claim.Value;
-                if (claim.Type.ToLower().Contains("name"))
+                if (claim.Type.ToLower().Split('/').Last() == "name")
                     userDetailsResourceModel.UserName = claim.Value;
                 if (claim.Type.ToLower().Contains("emailaddress"))
                     userDetailsResourceModel.EmailAddress = claim.Value;

@@ -1,5 +1,6 @@
 using CalreRio.GettHit.ResourceModel.Ads;
 using Microsoft.AspNetCore.Components;
+using System.Net;
 
 namespace BlazorWebApp.Core.CustomComponent
 {
@@ -18,30 +19,37 @@ namespace BlazorWebApp.Core.CustomComponent
                 if (AdsURLsResource != null && AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLMobile) && (FormControlsSize == "xs" || FormControlsSize == "sm"))
                 {
                     // The link goes through PagesAppURL with the screen and device GUIDs and the
-                    // target URL, and the values are not URL-encoded.
-                    url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLMobileGUID=" + AdsURLsResource.PageURLMobileGUID + "&AdURL=" + AdsURLsResource.PageURLMobile;
+                    // target URL, which is URL-encoded so that its own query stays in AdURL.
+                    url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLMobileGUID=" + AdsURLsResource.PageURLMobileGUID + "&AdURL=" + WebUtility.UrlEncode(AdsURLsResource.PageURLMobile);
                     imageurl = AdsURLsResource.ImageURLMobile;
                 }
                 else if (AdsURLsResource != null && AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLTablet) && FormControlsSize == "md")
                 {
-                    url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLTabletGUID=" + AdsURLsResource.PageURLTabletGUID + "&AdURL=" + AdsURLsResource.PageURLTablet;
+                    url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLTabletGUID=" + AdsURLsResource.PageURLTabletGUID + "&AdURL=" + WebUtility.UrlEncode(AdsURLsResource.PageURLTablet);
                     imageurl = AdsURLsResource.ImageURLTablet;
                 }
                 else if (AdsURLsResource != null && AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLDesktop))
                 {
-                    url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLDesktopGUID=" + AdsURLsResource.PageURLDesktopGUID + "&AdURL=" + AdsURLsResource.PageURLDesktop;
+                    url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLDesktopGUID=" + AdsURLsResource.PageURLDesktopGUID + "&AdURL=" + WebUtility.UrlEncode(AdsURLsResource.PageURLDesktop);
                     imageurl = AdsURLsResource.ImageURLDesktop;
                 }
-                // The link and contact block render even when no branch matched. In that case url
-                // and imageurl keep their earlier values, which start out empty.
-                __builder.OpenElement(0, "a");
-                __builder.AddAttribute(1, "target", "_blank");
-                __builder.AddAttribute(2, "href", url);
-                __builder.OpenElement(3, "img");
-                __builder.AddAttribute(4, "src", imageurl);
-                __builder.AddAttribute(5, "class", "img-fluid");
-                __builder.CloseElement();
-                __builder.CloseElement();
+                else
+                {
+                    url = string.Empty;
+                    imageurl = string.Empty;
+                }
+                // The link renders only when a branch matched. The contact block renders always.
+                if (!string.IsNullOrEmpty(imageurl))
+                {
+                    __builder.OpenElement(0, "a");
+                    __builder.AddAttribute(1, "target", "_blank");
+                    __builder.AddAttribute(2, "href", url);
+                    __builder.OpenElement(3, "img");
+                    __builder.AddAttribute(4, "src", imageurl);
+                    __builder.AddAttribute(5, "class", "img-fluid");
+                    __builder.CloseElement();
+                    __builder.CloseElement();
+                }
                 __builder.OpenElement(6, "div");
                 __builder.AddAttribute(7, "class", "col-12 text-center");
                 __builder.AddAttribute(8, "id", "ad-contact-support-2");

@@ -61,16 +61,16 @@ namespace BlazorWebApp.Core.Tests
         }
 
         [Theory]
-        [InlineData("xs", "m.png", "&PageURLMobileGUID=mg&AdURL=https://ad.test/m")]
-        [InlineData("sm", "m.png", "&PageURLMobileGUID=mg&AdURL=https://ad.test/m")]
-        [InlineData("md", "t.png", "&PageURLTabletGUID=tg&AdURL=https://ad.test/t")]
-        [InlineData("lg", "d.png", "&PageURLDesktopGUID=dg&AdURL=https://ad.test/d")]
+        [InlineData("xs", "m.png", "&PageURLMobileGUID=mg&AdURL=https%3A%2F%2Fad.test%2Fm")]
+        [InlineData("sm", "m.png", "&PageURLMobileGUID=mg&AdURL=https%3A%2F%2Fad.test%2Fm")]
+        [InlineData("md", "t.png", "&PageURLTabletGUID=tg&AdURL=https%3A%2F%2Fad.test%2Ft")]
+        [InlineData("lg", "d.png", "&PageURLDesktopGUID=dg&AdURL=https%3A%2F%2Fad.test%2Fd%3Fa%3D1%26b%3D2")]
         public void AppRespAds_PicksTheImageBySize(string size, string image, string link)
         {
             var cut = RenderAppAd(size, new AdsURLsResourceModel
             {
                 CanShowAds = true, ImageURLMobile = "m.png", ImageURLTablet = "t.png", ImageURLDesktop = "d.png",
-                PageURLMobile = "https://ad.test/m", PageURLTablet = "https://ad.test/t", PageURLDesktop = "https://ad.test/d",
+                PageURLMobile = "https://ad.test/m", PageURLTablet = "https://ad.test/t", PageURLDesktop = "https://ad.test/d?a=1&b=2",
                 PageURLMobileGUID = "mg", PageURLTabletGUID = "tg", PageURLDesktopGUID = "dg",
             });
 
@@ -84,6 +84,8 @@ namespace BlazorWebApp.Core.Tests
         {
             var cut = RenderAppAd("xs", new AdsURLsResourceModel { CanShowAds = true, ImageURLDesktop = "d.png" });
             Assert.Equal("d.png", cut.Find("img").GetAttribute("src"));
+            cut.Render(p => p.Add(c => c.AdsURLsResource, new AdsURLsResourceModel { CanShowAds = false, ImageURLDesktop = "d.png" }));
+            Assert.Empty(cut.FindAll("img"));
 
             Assert.Empty(RenderAppAd("lg", null).Markup);
         }

@@ -10,12 +10,12 @@ namespace BlazorWebApp.Core.Tests
         private const string ClaimsUri = "http://schemas.xmlsoap.org/ws/2005/05/identity/claims/";
 
         private static string Jwt(string payloadJson) =>
-            "eyJhbGciOiJIUzI1NiJ9." + Convert.ToBase64String(Encoding.UTF8.GetBytes(payloadJson)).TrimEnd('=') + ".signature";
+            "eyJhbGciOiJIUzI1NiJ9." + Convert.ToBase64String(Encoding.UTF8.GetBytes(payloadJson)).TrimEnd('=').Replace('+', '-').Replace('/', '_') + ".signature";
 
         [Fact]
         public async Task FutureExpiry_GivesAnAuthenticatedUserWithTheTokensClaims()
         {
-            StoreToken(Jwt("{\"sub\":\"u1\",\"jti\":\"j-9\"}"), DateTime.Now.AddHours(1));
+            StoreToken(Jwt("{\"name\":\"Zoë\",\"sub\":\"u1\",\"jti\":\"j-9\"}"), DateTime.Now.AddHours(1));
 
             var state = await Get<AuthenticationStateProvider>().GetAuthenticationStateAsync();
 
@@ -23,6 +23,7 @@ namespace BlazorWebApp.Core.Tests
             Assert.Equal("jwt", state.User.Identity.AuthenticationType);
             Assert.Equal("u1", state.User.FindFirst("sub").Value);
             Assert.Equal("j-9", state.User.FindFirst("jti").Value);
+            Assert.Equal("Zoë", state.User.FindFirst("name").Value);
         }
 
         [Fact]
@@ -59,18 +60,20 @@ namespace BlazorWebApp.Core.Tests
         [Fact]
         public async Task GetUserClaims_FillsTheDetailsFromTheClaimTypes()
         {
-            StoreToken(Jwt("{\"" + ClaimsUri + "nameidentifier\":\"u1\",\"" + ClaimsUri + "name\":\"alice\",\"" + ClaimsUri + "emailaddress\":\"alice@example.com\","
+            StoreToken(Jwt("{\"" + ClaimsUri + "name\":\"alice\",\"" + ClaimsUri + "nameidentifier\":\"u1\",\"" + ClaimsUri + "givenname\":\"Alice\",\"" + ClaimsUri + "emailaddress\":\"alice@example.com\","
                 + "\"http://schemas.microsoft.com/ws/2008/06/identity/claims/expiration\":\"2027-01-01\",\"jti\":\"j-9\","
-                + "\"role\":\"Admin\",\"http://schemas.microsoft.com/ws/2008/06/identity/claims/role\":\"Writer\"}"), DateTime.Now.AddHours(1));
+                + "\"role\":\"Admin\",\"http://schemas.microsoft.com/ws/2008/06/identity/claims/role\":[\"Writer\",\"Editor\"]}"), DateTime.Now.AddHours(1));
 
-            var user = await Get<TokenAuthStateProvider>().GetUserClaimsAsync();
+            var provider = Get<TokenAuthStateProvider>();
+            var user = await provider.GetUserClaimsAsync();
 
             Assert.Equal("u1", user.UserId);
             Assert.Equal("alice", user.UserName);
             Assert.Equal("alice@example.com", user.EmailAddress);
             Assert.Equal("2027-01-01", user.Expiration);
             Assert.Equal("j-9", user.Jti);
-            Assert.Equal(new[] { "Admin", "Writer" }, user.Roles);
+            Assert.Equal(new[] { "Admin", "Writer", "Editor" }, user.Roles);
+            Assert.True((await provider.GetAuthenticationStateAsync()).User.IsInRole("Editor"));
         }
 
         [Fact]
