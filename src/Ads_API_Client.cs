@@ -89,8 +89,8 @@ namespace BlazorWebApp.Core
                     var response = await _httpClient.GetAsync("Ads/ShowGoogleAds" + apiVersion);
                     if (response.IsSuccessStatusCode)
                     {
-                        var contentStream = await response.Content.ReadAsStringAsync();
-                        appResourseModel = JsonSerializer.Deserialize<AppResourseModel>(contentStream);
+                        var content = await response.Content.ReadAsStringAsync();
+                        appResourseModel = JsonSerializer.Deserialize<AppResourseModel>(content);
                     }
                     // On a failed status the default model is used, so the flag falls back to its
                     // default and the cookies are written from default values.
@@ -151,8 +151,8 @@ namespace BlazorWebApp.Core
                     var response = await _httpClient.GetAsync("Ads/ShowGoogleAds" + apiVersion);
                     if (response.IsSuccessStatusCode)
                     {
-                        var contentStream = await response.Content.ReadAsStringAsync();
-                        appResourseModel = JsonSerializer.Deserialize<AppResourseModel>(contentStream);
+                        var content = await response.Content.ReadAsStringAsync();
+                        appResourseModel = JsonSerializer.Deserialize<AppResourseModel>(content);
                     }
                     if (appResourseModel.CanShowGoogleAds)
                     {
@@ -214,8 +214,8 @@ namespace BlazorWebApp.Core
                     var response = await _httpClient.GetAsync("Ads/ShowGoogleAds" + apiVersion);
                     if (response.IsSuccessStatusCode)
                     {
-                        var contentStream = await response.Content.ReadAsStringAsync();
-                        appResourseModel = JsonSerializer.Deserialize<AppResourseModel>(contentStream);
+                        var content = await response.Content.ReadAsStringAsync();
+                        appResourseModel = JsonSerializer.Deserialize<AppResourseModel>(content);
                     }
                     if (appResourseModel.CanShowGoogleAds)
                     {

@@ -162,17 +162,17 @@ namespace BlazorWebApp.Core
                 var httpInternalServerError = string.Empty;
                 var requestId = string.Empty;
                 var serverDate = string.Empty;
-                foreach (var response in httpResponseMessage.Headers)
+                foreach (var header in httpResponseMessage.Headers)
                 {
                     // Header names are compared in lower case, so any casing matches. Only the
                     // first value of each header is used.
-                    if (response.Key.ToLower() == "x-request-id")
+                    if (header.Key.ToLower() == "x-request-id")
                     {
-                        requestId = response.Value.FirstOrDefault();
+                        requestId = header.Value.FirstOrDefault();
                     }
-                    else if (response.Key.ToLower() == "x-server-datetime")
+                    else if (header.Key.ToLower() == "x-server-datetime")
                     {
-                        serverDate = response.Value.FirstOrDefault();
+                        serverDate = header.Value.FirstOrDefault();
                     }
                 }
                 await _jsRuntime.InvokeVoidAsync("sharedController.handleHttpInternalServerError", requestId, serverDate, httpInternalServerError);
@@ -198,15 +198,15 @@ namespace BlazorWebApp.Core
                 var httpInternalServerError = string.Empty;
                 var requestId = string.Empty;
                 var serverDate = string.Empty;
-                foreach (var response in httpResponseMessage.Headers)
+                foreach (var header in httpResponseMessage.Headers)
                 {
-                    if (response.Key.ToLower() == "x-request-id")
+                    if (header.Key.ToLower() == "x-request-id")
                     {
-                        requestId = response.Value.FirstOrDefault();
+                        requestId = header.Value.FirstOrDefault();
                     }
-                    else if (response.Key.ToLower() == "x-server-datetime")
+                    else if (header.Key.ToLower() == "x-server-datetime")
                     {
-                        serverDate = response.Value.FirstOrDefault();
+                        serverDate = header.Value.FirstOrDefault();
                     }
                 }
                 await _jsRuntime.InvokeVoidAsync("sharedController.handleHttpInternalServerError", requestId, serverDate, httpInternalServerError);

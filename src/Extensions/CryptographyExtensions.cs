@@ -7,8 +7,8 @@ namespace BlazorWebApp.Core.Extensions
         /// </summary>
         public static string EncodeText(string serverName)
         {
-            byte[] serverarray = System.Text.Encoding.UTF8.GetBytes(serverName);
-            return Convert.ToBase64String(serverarray);
+            byte[] serverNameBytes = System.Text.Encoding.UTF8.GetBytes(serverName);
+            return Convert.ToBase64String(serverNameBytes);
         }
 
         /// <summary>
@@ -16,8 +16,8 @@ namespace BlazorWebApp.Core.Extensions
         /// </summary>
         public static string DecodeText(string encodedServername)
         {
-            byte[] whosearray = Convert.FromBase64String(encodedServername);
-            return System.Text.Encoding.UTF8.GetString(whosearray);
+            byte[] serverNameBytes = Convert.FromBase64String(encodedServername);
+            return System.Text.Encoding.UTF8.GetString(serverNameBytes);
         }
     }
 }
