@@ -157,9 +157,6 @@ namespace BlazorWebApp.Core
             }
             else if (httpResponseMessage.StatusCode == HttpStatusCode.InternalServerError)
             {
-                // This value stays empty. Only the request id and server time are read from the
-                // headers.
-                var httpInternalServerError = string.Empty;
                 var requestId = string.Empty;
                 var serverDate = string.Empty;
                 foreach (var header in httpResponseMessage.Headers)
@@ -175,7 +172,7 @@ namespace BlazorWebApp.Core
                         serverDate = header.Value.FirstOrDefault();
                     }
                 }
-                await _jsRuntime.InvokeVoidAsync("sharedController.handleHttpInternalServerError", requestId, serverDate, httpInternalServerError);
+                await _jsRuntime.InvokeVoidAsync("sharedController.handleHttpInternalServerError", requestId, serverDate, string.Empty);
             }
         }
 
@@ -195,7 +192,6 @@ namespace BlazorWebApp.Core
             }
             else if (httpResponseMessage.StatusCode == HttpStatusCode.InternalServerError)
             {
-                var httpInternalServerError = string.Empty;
                 var requestId = string.Empty;
                 var serverDate = string.Empty;
                 foreach (var header in httpResponseMessage.Headers)
@@ -209,7 +205,7 @@ namespace BlazorWebApp.Core
                         serverDate = header.Value.FirstOrDefault();
                     }
                 }
-                await _jsRuntime.InvokeVoidAsync("sharedController.handleHttpInternalServerError", requestId, serverDate, httpInternalServerError);
+                await _jsRuntime.InvokeVoidAsync("sharedController.handleHttpInternalServerError", requestId, serverDate, string.Empty);
             }
         }
 

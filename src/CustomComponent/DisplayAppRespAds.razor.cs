@@ -16,19 +16,19 @@ namespace BlazorWebApp.Core.CustomComponent
             {
                 // "xs" and "sm" use the mobile image and "md" uses the tablet image. Any other
                 // size, or a device whose own image is missing, falls to the desktop image.
-                if (AdsURLsResource != null && AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLMobile) && (FormControlsSize == "xs" || FormControlsSize == "sm"))
+                if (AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLMobile) && (FormControlsSize == "xs" || FormControlsSize == "sm"))
                 {
                     // The link goes through PagesAppURL with the screen and device GUIDs and the
                     // target URL, which is URL-encoded so that its own query stays in AdURL.
                     url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLMobileGUID=" + AdsURLsResource.PageURLMobileGUID + "&AdURL=" + WebUtility.UrlEncode(AdsURLsResource.PageURLMobile);
                     imageurl = AdsURLsResource.ImageURLMobile;
                 }
-                else if (AdsURLsResource != null && AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLTablet) && FormControlsSize == "md")
+                else if (AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLTablet) && FormControlsSize == "md")
                 {
                     url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLTabletGUID=" + AdsURLsResource.PageURLTabletGUID + "&AdURL=" + WebUtility.UrlEncode(AdsURLsResource.PageURLTablet);
                     imageurl = AdsURLsResource.ImageURLTablet;
                 }
-                else if (AdsURLsResource != null && AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLDesktop))
+                else if (AdsURLsResource.CanShowAds && !string.IsNullOrEmpty(AdsURLsResource.ImageURLDesktop))
                 {
                     url = PagesAppURL + "?ScreenGUID=" + ScreenGUID + "&PageURLDesktopGUID=" + AdsURLsResource.PageURLDesktopGUID + "&AdURL=" + WebUtility.UrlEncode(AdsURLsResource.PageURLDesktop);
                     imageurl = AdsURLsResource.ImageURLDesktop;

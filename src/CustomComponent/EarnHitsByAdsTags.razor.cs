@@ -48,13 +48,12 @@ namespace BlazorWebApp.Core.CustomComponent
 
                 // Unknown providers give null. Callers must check for null before rendering this
                 // fragment.
-                RenderFragment finalAdli = AdProvider switch
+                return AdProvider switch
                 {
                     "Vidgyor" => vidgyorAdsTag,
                     "VdoAi" => vdoAiAdsTag,
                     _ => null
                 };
-                return finalAdli;
             }
         }
 

@@ -33,11 +33,8 @@ namespace BlazorWebApp.Core.Extensions
                 int dotCount = domain.Where(x => x == '.').Count();
                 while (dotCount > 2)
                 {
-                    if (dotCount > 2)
-                    {
-                        domain = domain.Split('.', 2)[1];
-                        dotCount = domain.Where(x => x == '.').Count();
-                    }
+                    domain = domain.Split('.', 2)[1];
+                    dotCount = domain.Where(x => x == '.').Count();
                 }
                 return domain;
             }
